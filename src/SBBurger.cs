@@ -84,9 +84,9 @@ public class SBBurger: FContainer
 			SBIngredient ingrediet2Remove = _ingredients[0];
 			_ingredients.RemoveAt(0);
 			RemoveChild(ingrediet2Remove);
-			if (ingrediet2Remove.type != SBIngredientType.TopBun) {
+			if (ingrediet2Remove.type != SBIngredientType.BottomBun) {
 				// Non-bun types go back to the emitter pool, indexed by enum value minus one; the
-				// top bun is never returned.
+				// bottom bun, which has no pool, is never returned.
 				emitter.ingPool[((int)ingrediet2Remove.type) - 1].Add(ingrediet2Remove.type);
 			}
 			ingrediet2Remove = null;
