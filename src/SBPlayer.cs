@@ -38,10 +38,11 @@ public class SBPlayer {
 	// How far the wages have come from this rank's start to the next rank's, 0 to 1; 1 at the top
 	public float rankProgress {
 		get {
-			if(rank == _rankWages.Length) {
+			int r = rank;
+			if(r == _rankWages.Length) {
 				return 1;
 			}
-			return (score - _rankWages[rank - 1]) / (_rankWages[rank] - _rankWages[rank - 1]);
+			return (score - _rankWages[r - 1]) / (_rankWages[r] - _rankWages[r - 1]);
 		}
 	}
 
