@@ -97,7 +97,7 @@ public class PlayerTests
 	{
 		Start();
 		NewPlayer();
-		Player.score = 45;
+		Player.score = 49;
 		Tap("PlayButton.png");
 		Run("wait 1.5");
 		Assert.Equal(4, UnityPlayer.Show().Count(line => line.StartsWith("FSprite hudStar.png")));
