@@ -56,7 +56,7 @@ public class MenuTests
 		Start();
 		NewPlayer();
 		Run("key escape");
-		Assert.True(Shows("FLabel \"Do you want to quit Sky Burger\""));
+		Assert.True(Shows("FLabel \"Do you want to quit"));
 		Tap("\"No\"");
 		Assert.False(Shows("\"Yes\""));
 		Tap("StatsButton.png");

@@ -58,7 +58,7 @@ public class OrderTests
 		Player.orderNumber = 5;
 		Tap("PlayButton.png");
 		Run("wait 1.5");
-		Assert.True(Shows("FLabel \"Sky Burger\""));
+		Assert.True(Shows("FLabel \"Free Build!"));
 		Assert.True(Shows("Anything goes"));
 	}
 

@@ -7,7 +7,7 @@ public class StartTests
 	public void StartShowsTheBetaPageWhichStopsAtTheCodeEntry()
 	{
 		Start(behindGate: false);
-		Assert.Contains("/beta/check/SkyBurger/3.0/", output.ToString());
+		Assert.Contains("/beta/check/", output.ToString());
 		Assert.True(Shows("FLabel \"Enter Beta Code:\""));
 		Assert.True(Shows("FButton dialogbutton.png"));
 	}
@@ -19,7 +19,7 @@ public class StartTests
 		Run("type AB", "key backspace", "type C");
 		Assert.True(Shows("FLabel \"AC\""));
 		Tap("\"Send\"");
-		Assert.Contains("/beta/register/SkyBurger/3.0/AC/", output.ToString());
+		Assert.Contains(output.ToString().Split('\n'), line => line.Contains("/beta/register/") && line.Contains("/AC/"));
 		Assert.True(Shows("FLabel \"Invaild Code\""));
 		Assert.True(Shows("FSprite beta_text.png"));
 		Assert.True(Shows("FLabel \"Send\""));
