@@ -415,7 +415,7 @@ public class SBGamePage : SBPage, FSingleTouchableInterface {
 				}
 			}
 			// Create new images for backgrounds as needed
-			else 
+			else if(_bg1 != null)
 			{
 				// A second backdrop tile is added as soon as the first one's top edge comes within
 				// 100 px above the screen top. It overlaps by 5 px to hide the seam. Only one
@@ -693,7 +693,8 @@ public class SBGamePage : SBPage, FSingleTouchableInterface {
 			startBurger();
 			gameStart();
 		}
-		else if(_burgerDone != null && _burgerDone.isTallyDone)
+		// The burger is gone once a tap has left the tally, which stays up until its slide-out ends.
+		else if(_burgerDone != null && _burgerDone.isTallyDone && _burger != null)
 		{
 			ChartBoostAndroid.showInterstitial();
 			if(SBGame.instance.playerInfo.currentPlayer.soundEnabled == 1)
@@ -989,7 +990,11 @@ public class SBGamePage : SBPage, FSingleTouchableInterface {
 	
 	public override void goBack()
 	{
-		saveGameState();
+		// As on close, progress is saved only while an order is being played.
+		if(_burgerOrder == null && _burgerFail == null && _burgerDone == null)
+		{
+			saveGameState();
+		}
 		goToMenu();
 	}
 }

@@ -28,7 +28,7 @@ public class OrderTests
 		Assert.True(Player.score > 0);
 		Assert.True(Shows("FLabel \"" + Player.score.ToString("C") + "\""));
 		while (Shows("\"OK\"")) Tap("\"OK\"");
-		Run("tap 0 0", "wait 1.5");
+		Run("tap 0 0", "tap 0 0", "wait 1.5");
 		Assert.Equal(1, Count("[ad] interstitial"));
 		Assert.True(Shows("FLabel \"Order #2\""));
 		Assert.Equal(2, Player.orderNumber);
@@ -48,6 +48,12 @@ public class OrderTests
 		Assert.False(Shows("FSprite orderFail.png"));
 		Assert.True(Shows("FLabel \"Order #1\""));
 		Assert.Equal(0, Player.burgersServed);
+		Run("tap 0 0", "wait 1.2");
+		Find<SBIngredientEmitter>().shouldEmit = false;
+		Drop(new[] { SBIngredientType.TopBun });
+		Run("key escape", "wait 1");
+		Assert.True(Shows("FButton PlayButton.png"));
+		Assert.Equal(string.Empty, PlayerPrefs.GetString("gameProgress"));
 	}
 
 	[Fact]
@@ -60,6 +66,23 @@ public class OrderTests
 		Run("wait 1.5");
 		Assert.True(Shows("FLabel \"Free Build!"));
 		Assert.True(Shows("Anything goes"));
+	}
+
+	[Fact]
+	public void ATallStackScrollsPastBothBackdropTiles()
+	{
+		Start();
+		NewPlayer();
+		StartOrder();
+		for (int i = 0; i < 300; i++)
+		{
+			Find<SBIngredientEmitter>().emitIngredientInt((int)SBIngredientType.Patty);
+			Run("wait 0.25");
+		}
+		Assert.False(Shows("FSprite bg_1.jpg"));
+		Assert.False(Shows("FSprite bg_2.jpg"));
+		Drop(new[] { SBIngredientType.TopBun });
+		Assert.True(Shows("FSprite orderFail.png"));
 	}
 
 	static float BurgerX()
@@ -91,6 +114,10 @@ public class OrderTests
 	{
 		Start();
 		NewPlayer();
+		Tap("PlayButton.png");
+		Run("wait 1.5", "key escape", "wait 1");
+		Assert.True(Shows("FButton PlayButton.png"));
+		Assert.Equal(string.Empty, PlayerPrefs.GetString("gameProgress"));
 		StartOrder();
 		Run("tap 0 0");
 		Assert.True(Shows("FLabel \"Paused\\n\\n Order #1 \""));
