@@ -140,7 +140,7 @@ public class SBBurger: FContainer
 			{
 				below = _ingredients[i - 1];
 				// Tilt grows with horizontal offset from the item below, 0.002 radians per unit.
-				ingredient.imgRotation = (float)((ingredient.imgX - below.x) * 0.002);
+				ingredient.imgRotation = (float)((ingredient.imgX - below.imgX) * 0.002);
 			}
 							
 			// Each item eases toward the one below, and the bottom toward _targetX; the divisor

@@ -538,6 +538,7 @@ public class SBGamePage : SBPage, FSingleTouchableInterface {
 			if(playerProg != SBGame.instance.playerInfo.currentPlayerInt)
 			{
 				SBGame.instance.GoToPage(SBPageType.UserPage,false,0.0f);
+				return;
 			}
 			
 			_playTime = float.Parse(p_values[1]);
@@ -982,7 +983,7 @@ public class SBGamePage : SBPage, FSingleTouchableInterface {
 				saveGameState();
 			}
 		}
-		if(_burgerOrder != null && _burgerFail != null && _burgerDone != null)
+		if(_burgerOrder == null && _burgerFail == null && _burgerDone == null)
 		{
 			pause();
 		}

@@ -118,9 +118,10 @@ public class SBMenuPage : SBPage {
 
 	public void closeGamesMenu() {
 		// The dialog is removed and released only once the shrink tween finishes, so it stays
-		// visible while it animates out.
+		// visible while it animates out. A second tap on close shrinks it again, so only the first
+		// completion finds it to remove.
 		Go.to(_gamesDialog, 0.2f, new TweenConfig().floatProp("scale",0).onComplete(c=> {
-			RemoveChild(_gamesDialog);
+			if(_gamesDialog != null) RemoveChild(_gamesDialog);
 			_gamesDialog = null;
 		}));
 	}
