@@ -48,8 +48,9 @@ public class OrderTests
 		Assert.False(Shows("FSprite orderFail.png"));
 		Assert.True(Shows("FLabel \"Order #1\""));
 		Assert.Equal(0, Player.burgersServed);
-		Run("tap 0 0", "wait 1.2");
+		Run("tap 0 0");
 		Find<SBIngredientEmitter>().shouldEmit = false;
+		Run("wait 1.2");
 		Drop(new[] { SBIngredientType.TopBun });
 		Run("key escape", "wait 1");
 		Assert.True(Shows("FButton PlayButton.png"));
