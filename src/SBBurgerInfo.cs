@@ -248,7 +248,7 @@ public class SBBurgerInfo: object
 	{
 		set {}
 		// tip is a whole-number percentage of burgerTotal; for example tip 12 on 5.00 gives 0.60.
-		get { return burgerTotal * ((float)tip / 100f); }
+		get { return burgerTotal * (tip / 100f); }
 	}
 	
 	public bool isComplete ()

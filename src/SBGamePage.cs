@@ -528,7 +528,7 @@ public class SBGamePage : SBPage, FSingleTouchableInterface {
 		{
 			String prog = PlayerPrefs.GetString("gameProgress");
 			Debug.Log(prog);
-			String[] p_values = prog.Split((Char)('|'));		
+			String[] p_values = prog.Split('|');		
 		
 			// Field order must match saveGameState: 0 player index, 1 play time, 2 burger type as
 			// an index into the enum value array, 3 tip, 4 comma-separated ingredient codes. A
@@ -554,7 +554,7 @@ public class SBGamePage : SBPage, FSingleTouchableInterface {
 			
 			// Empty entries are kept in the list and dropped one per frame in Update. This covers
 			// the empty string that a trailing or doubled comma produces.
-			String[] ings = p_values[4].Split((Char)(','));
+			String[] ings = p_values[4].Split(',');
 			_replayStr = new List<string>();
 			foreach(String v in ings)
 			{
