@@ -72,20 +72,20 @@ public class SBBurgerDone: FContainer
 		// ingredients that appear in the recipe. Free-build uses the Left counters, which count up
 		// as items are caught.
 		if (_burgerInfo.isSkyBurger || _burgerInfo.numPatty > 0) {
-			FLabel itemLblT = new FLabel("SBCartwheelFont", (SBIngredient.ingredientPrice(SBIngredientType.Patty) * (_burgerInfo.isSkyBurger ? _burgerInfo.numPattyLeft : _burgerInfo.numPatty)).ToString("C") + " - " + (_burgerInfo.isSkyBurger ? _burgerInfo.numPattyLeft : _burgerInfo.numPatty) + " x " + SBIngredient.ingredientName(SBIngredientType.Patty));
-			itemLblT.y = _ingredientStart;
-			itemLblT.scale = 0.3f;
-			itemLblT.color = _ingColor;
-			itemLblT.alpha = 0.6f;
-			itemLblT.anchorX = 0f;
-			itemLblT.x = -(_bg.width / 5f);
-			_tallyItems.Add(itemLblT);
+			FLabel itemLblB = new FLabel("SBCartwheelFont", (SBIngredient.ingredientPrice(SBIngredientType.Patty) * (_burgerInfo.isSkyBurger ? _burgerInfo.numPattyLeft : _burgerInfo.numPatty)).ToString("C") + " - " + (_burgerInfo.isSkyBurger ? _burgerInfo.numPattyLeft : _burgerInfo.numPatty) + " x " + SBIngredient.ingredientName(SBIngredientType.Patty));
+			itemLblB.y = _ingredientStart;
+			itemLblB.scale = 0.3f;
+			itemLblB.color = _ingColor;
+			itemLblB.alpha = 0.6f;
+			itemLblB.anchorX = 0f;
+			itemLblB.x = -(_bg.width / 5f);
+			_tallyItems.Add(itemLblB);
 			// _tallyTotals must stay parallel to _tallyItems and _ingredientCount, since tallyTick
 			// indexes all three with the same tick.
 			_tallyTotals.Add(SBIngredient.ingredientPrice(SBIngredientType.Patty) * (_burgerInfo.isSkyBurger ? _burgerInfo.numPattyLeft : _burgerInfo.numPatty));
 			_ingredientStart -= _bg.height / 20.5f;
 			_ingredientCount++;
-			AddChild(itemLblT);
+			AddChild(itemLblB);
 		}
 		
 		if (_burgerInfo.isSkyBurger || _burgerInfo.numCheese > 0) {

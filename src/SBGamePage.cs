@@ -368,11 +368,11 @@ public class SBGamePage : SBPage, FSingleTouchableInterface {
 		// moves at half that speed for parallax, and twice as fast during replay.
 		if(_burger.topIngredient.imgTopY >0)
 		{
-			float nu = _replaying ? 4 : 2;
+			float slide = _replaying ? 4 : 2;
 					
-			_ingredientEmitter.slideVirtically(-nu);
+			_ingredientEmitter.slideVirtically(-slide);
 			
-			_burger.slideVirtically(-nu);
+			_burger.slideVirtically(-slide);
 			// do virtical motion of Background
 			// kill the top image
 			if(_cityBG != null)
@@ -386,7 +386,7 @@ public class SBGamePage : SBPage, FSingleTouchableInterface {
 				}
 				else
 				{
-					_cityBG.y -= nu/2;
+					_cityBG.y -= slide/2;
 				}
 			}
 			if(_bg1 != null)
@@ -398,7 +398,7 @@ public class SBGamePage : SBPage, FSingleTouchableInterface {
 				}
 				else
 				{
-					_bg1.y -= nu/2;
+					_bg1.y -= slide/2;
 				}
 			}
 			// do virtical motion of Background
@@ -411,7 +411,7 @@ public class SBGamePage : SBPage, FSingleTouchableInterface {
 				}
 				else
 				{
-					_bg2.y -= nu/2;
+					_bg2.y -= slide/2;
 				}
 			}
 			// Create new images for backgrounds as needed
