@@ -27,7 +27,7 @@ public class SBStatsPage : SBPage, FSingleTouchableInterface {
 		bg.scaleY = (Futile.screen.height - _tab.height + 2) / bg.height;
 		bg.scaleX = Futile.screen.width / bg.width;
 		bg.anchorY = 1;
-		bg.y = Futile.screen.height / 2 - _tab.height + 2;
+		bg.y = Futile.screen.halfHeight - _tab.height + 2;
 		AddChild(bg);
 
 		float yPos = bg.y - bg.height/5;
